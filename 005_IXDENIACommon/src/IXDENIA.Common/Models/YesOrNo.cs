@@ -1,0 +1,7 @@
+namespace IXDENIA.Models
+{
+    public enum EYesOrNo
+    {
+        是 = 0, 否 = 1
+    }
+}

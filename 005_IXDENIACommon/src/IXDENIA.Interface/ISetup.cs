@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using IXDENIA.Sql;
+
+namespace IXDENIA.Interface
+{
+    public interface ISetup
+    { 
+        Task StartAsync(bool needLogin, bool needChangeHotel);
+    }
+}

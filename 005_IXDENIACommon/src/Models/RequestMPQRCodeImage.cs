@@ -1,0 +1,4 @@
+namespace IXDENIA.Models
+{
+    public record RequestMPQRCodeImage(string Token, byte[] FileBuffer,Guid srIdKey);
+}

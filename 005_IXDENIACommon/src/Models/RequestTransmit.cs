@@ -1,0 +1,4 @@
+namespace IXDENIA.Models
+{
+    public record RequestTransmit(string Url, string Content, string ContentType);
+}

@@ -1,0 +1,4 @@
+namespace IXDENIA.Models
+{
+    public record RequestTransmitWithFile(string Url, string FileName, byte[] FileBuffer);
+}

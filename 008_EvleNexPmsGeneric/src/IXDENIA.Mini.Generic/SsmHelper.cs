@@ -1,0 +1,297 @@
+using System.Windows;
+using IXDENIA.Common.Controls;
+using IXDENIA.Common.Base.Helper;
+using IXDENIA.Helper;
+using IXDENIA.Interface;
+using EvleNex.Pms.Generic.Helper;
+using System.Collections.Generic;
+using IXDENIA.Common.Base.Models;
+using IXDENIA.Models;
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using EvleNex.Pms.Generic.Pages;
+using IXDENIA.Sql;
+using Microsoft.EntityFrameworkCore;
+
+namespace EvleNex.Pms.Generic
+{
+    internal static class SsmHelper
+    {
+        internal static ICardRW _RW = AssemblyHelper.GetMain<ICardRW>();
+        internal static ICardRS _RS = AssemblyHelper.GetMain<ICardRS>();
+        internal static IIDRead _IDRead = AssemblyHelper.GetMain<IIDRead>();
+        static VMMain _VMMain = null!;
+        public static Config PmsConfig { get; set; }
+
+        static CancellationTokenSource _CTS = null!;
+        static bool _IsBusy = false;
+        static string _RoomNo = null!;
+
+        public static async Task StartAsync(Config config)
+        {
+            await Task.Delay(1000);
+            PmsConfig = config;
+            AssemblyHelper.ActionGotoHome = GotoHome;
+            await PmsHelper.InitAsync(config);
+            await _RW.InitAsync();
+
+            string retInit = await _IDRead.ExtAsync("Open");
+            if (string.IsNullOrWhiteSpace(retInit) == false)
+            {
+                await MBHelper.WrongAsync($"身份证阅读器初始化失败：{retInit}！");
+                return;
+            }
+
+            _CTS = new();
+            _ = Task.Run(
+                async () =>
+                {
+                    while (_CTS.IsCancellationRequested == false)
+                    {
+                        CancellationTokenSource cts = new();
+                        _IDRead.Read(
+                            null!,
+                            async ic =>
+                            {
+                                try
+                                {
+                                    _IsBusy = true;
+                                    //<1>取房卡剩余
+                                    if (_RS.GetCardStatus() == ECardStatus.CardLess)
+                                    {
+                                        TtsHelper.Speak("卡少");
+                                        await Task.Delay(1000);
+                                    }
+
+                                    //<2>取房卡无
+                                    if (await _RS.NoCardAsync())
+                                    {
+                                        TtsHelper.Speak("请补充房卡");
+                                        await Task.Delay(2000);
+                                        return;
+                                    }
+                                    TtsHelper.Speak("读取到身份证");
+                                    await Task.Delay(2000);
+                                    //<4>查询入住记录
+                                    var order = await PmsHelper.GetStayedOrderByIdNoAsync(ic.No) ?? null;
+                                    if (order == null)
+                                    {
+                                        TtsHelper.Speak("没有查询到入住信息");
+                                        await Task.Delay(2000);
+                                        return;
+                                    }
+
+                                    //<24>判断是否已经制卡
+                                    if (PmsConfig.limitSendCard == EYesOrNo.Yes) 
+                                    {
+                                        using DB22 db = new();
+                                        if (await db.RoomCards.AnyAsync(x => x.ReferenceNo == order.ReferenceNo && x.GuestName == order.TrueName))
+                                        {
+                                            TtsHelper.Speak("请勿重复取卡");
+                                            await Task.Delay(2000);
+                                            return;
+                                        }
+                                    }
+
+                                    order.RoomCardQuantity = 1;
+
+                                    order.InfoIdCards = new List<InfoIdCard>() { ic };
+
+                                    //<27>开始公安提交
+                                    string ret = await AssemblyHelper.GetMain<IPolice>().CheckAsync(order, ic);
+                                    if (string.IsNullOrWhiteSpace(ret) == false)
+                                    {
+                                        LogHelper.Write($"{ic.TrueName}-{ic.No}公安上传失败！失败原因：{ret}");
+                                    }
+
+                                    IFaceLock faceLock = AssemblyHelper.GetMain<IFaceLock>();
+                                    await faceLock.CheckAsync(order);
+
+                                    //<15>读写器写卡，写卡结果返回卡数量
+                                    int successQuantity = await AssemblyHelper.GetMain<ICardRW>().WriteAndSaveDbAsync(order);
+
+                                    TtsHelper.Speak("办理成功");
+                                    await Task.Delay(2000);
+
+                                    _RoomNo = order.RoomNo;
+                                }
+                                catch (Exception ex)
+                                {
+                                    LogHelper.Write($"出现异常：{ex.Message}");
+                                }
+                                finally
+                                {
+                                    cts.Cancel();
+                                    cts.Dispose();
+                                    LogHelper.Write($"【{ic.No}人员处理成功】...");
+                                    _IsBusy = false;
+                                }
+                            },
+                            ""
+                        );
+                        await Utility.DelayAsync(cts);
+                    }
+                },
+                _CTS.Token
+            );
+
+            _ = Task.Run(
+                async () =>
+                { 
+                    while (_CTS.IsCancellationRequested == false)
+                    {
+                        LogHelper.Write($"【当前是否收发器忙碌】：{_IsBusy}");
+                        if (_IsBusy) 
+                        {
+                            await Task.Delay(1000);
+                            continue;
+                        }
+
+                        //<2>等待插卡
+                        bool retWaitForInsert = await _RS.WaitForInsertAsync();       
+                        LogHelper.Write($"【等待插卡结果】：{retWaitForInsert}");
+                        if (_IsBusy || retWaitForInsert == false)
+                        {
+                            await Task.Delay(2000);
+                            continue;
+                        }
+
+                        TtsHelper.Speak("正在读卡");
+                        await Task.Delay(2000);
+                        //<3>读取
+                        TRoomCard? room = await _RW.ReadAsync();
+                        if (room != null) room.RoomNo = _RoomNo;
+
+                        LogHelper.Write($"【接收到读写记录】:{room.ToJsonString()}");
+                        if (room == null)
+                        {
+                            continue;
+                        }
+                        try
+                        {
+                            if (room == null) continue;
+                            room.RoomNo ??= PmsHelper.Rooms.FirstOrDefault(ii => ii.LockRoomNo == room?.LockNo)?.RoomNo;
+                            if (string.IsNullOrWhiteSpace(room.RoomNo))
+                            {
+                                TtsHelper.Speak("没有读取到房号");
+                                await Task.Delay(2000);
+                                await _RS.SendToTakeAsync();
+                                continue;
+                            }
+                            TOrder? retCheckin = await PmsHelper.GetStayedOrderByRoomNoAsync(room.RoomNo);
+                            if (retCheckin == null)
+                            {
+                                TtsHelper.Speak("没有查询到入住记录");
+                                await Task.Delay(2000);
+                                await _RS.SendToTakeAsync();
+                                continue;
+                            }
+                            foreach (InfoIdCard ic in retCheckin.InfoIdCards)
+                            {
+                                //<27>开始公安提交
+                                string ret = await AssemblyHelper.GetMain<IPolice>().CheckAsync(retCheckin, ic);
+                                if (string.IsNullOrWhiteSpace(ret) == false)
+                                {
+                                    LogHelper.Write($"{ic.TrueName}-{ic.No}公安退房失败！失败原因：{ret}");
+                                }
+                            }
+
+                            try
+                            {
+                                _RW.EraseAndSave(room);
+                                LogHelper.Write($"【注销成功】...");
+                            }
+                            catch
+                            {
+                            }
+                            _RS.Rec();
+                            TtsHelper.Speak("退房成功");
+                            await Task.Delay(2000);
+                        }
+                        catch (Exception ex)
+                        {
+                            LogHelper.Write(ex.Message);
+                            TtsHelper.Speak("退房失败");
+                            await _RS.SendToTakeAsync();
+                        }
+                        finally
+                        {
+                            _RS.Close();
+                            LogHelper.Write($"【退房结束】...");
+                        }
+                    }
+                },
+                _CTS.Token
+            );
+
+            _VMMain = new VMMain();
+            _VMMain.Commands = new VMCommand(
+                async o => 
+                {
+                    try
+                    {
+                        _VMMain.CanExecuteCmd = false;
+                        _VMMain.VHome = Visibility.Collapsed;
+                        switch (o.ToString())
+                        {
+                            case "Exit":
+                                _CTS.Cancel();
+                                await _IDRead.ExtAsync("Close");
+                                Application.Current.MainWindow.Close();
+                                break;
+                            case "Police":
+                                AssemblyHelper.SetWorkAreaContent(new PagePolice());
+                                break;
+                            case "Room":
+                                AssemblyHelper.SetWorkAreaContent(new PageRoom());
+                                break;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        LogHelper.Write(ex?.ToString() + "\r\n" + ex.InnerException?.Message);
+                        await MBHelper.WrongAsync(ex.Message + "\r\n" + ex.InnerException?.Message);
+                        GotoHome();
+                    }
+                }, o => _VMMain.CanExecuteCmd);
+
+            PageHome page = new PageHome(config, _VMMain);
+            AssemblyHelper.SetHomeContent(page, config.MarginTop);
+            
+            MBHelper.HideLoading();
+        }
+
+        public static void GotoHome()
+        {
+            TtsHelper.Stop();
+            AssemblyHelper.SetWorkArea2Content(null);
+            AssemblyHelper.SetWorkAreaContent(null);
+            _VMMain.VHome = Visibility.Visible;
+            _VMMain.CanExecuteCmd = true;
+        }
+    }
+
+    public class VMMain : VMBase
+    {
+        public VMCommand Commands { get; set; }
+
+        Visibility _VHome = Visibility.Visible;
+        public Visibility VHome
+        {
+            get => _VHome;
+            set
+            {
+                _VHome = value;
+                RaisePropertyChanged(nameof(VHome));
+            }
+        }
+    }
+
+    public class VMPolice : VMBase
+    {
+        IPolice _Police = AssemblyHelper.GetMain<IPolice>();
+        public VMCommand Cmd { get; set; }
+    }
+}
