@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Data;
+using IXDENIA.Extensions;
 
 namespace IXDENIA.Models
 {
