@@ -7,7 +7,6 @@ using Microsoft.EntityFrameworkCore;
 using IXDENIA.Common.Base.Models;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using IXDENIA.Models;
-using IXDENIA.Models.Transfer;
 
 namespace IXDENIA.Sql;
 

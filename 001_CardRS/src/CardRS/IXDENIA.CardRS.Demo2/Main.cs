@@ -28,7 +28,7 @@ namespace IXDENIA.CardRS.Demo2
         /// 回收时调用检查是否有卡</remarks>
         public ECardStatus GetCardStatus()
         {
-            return ECardStatus.Normal;
+            return ECardStatus.其他;
         }
 
         /// <summary>回收房卡</summary>

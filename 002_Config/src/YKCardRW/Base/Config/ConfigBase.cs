@@ -16,7 +16,7 @@ namespace IXDENIA.CardRW.Base
         [Description("W-重启门锁软件等待时长,单位秒")]
         public int RestartLockTime { get; set; } = 10;
         [Description("W-是否强制写副卡")]
-        public EYesOrNo IsViceCard { get; set; } = EYesOrNo.YES;
+        public EYesOrNo IsViceCard { get; set; } = EYesOrNo.是;
 
         [Description("W-延时写卡时间；单位：秒(制卡前等待时间)")]
         public int WriteBeforeTime { get; set; } = 0;
