@@ -76,7 +76,7 @@ namespace IXDENIA.CardRW.Demo3
             }
             catch (System.Exception ex)
             {
-                LogHelper.Write("读卡异常", ex.Message);
+                LogHelper.Write("读卡异常：" + ex.Message);
             }
             return room;
         }
@@ -103,6 +103,7 @@ namespace IXDENIA.CardRW.Demo3
                         ReferenceNo = order.ReferenceNo
                     };
                     items.Add(roomCard);
+                    File.AppendAllLines(_FileName, new[] { roomCard.RoomNo });
 
                     //写卡完成轨迹
                     if (!await _CardRS.SendToTakeAsync())

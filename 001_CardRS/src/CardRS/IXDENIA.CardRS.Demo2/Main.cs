@@ -34,6 +34,7 @@ namespace IXDENIA.CardRS.Demo2
         /// <summary>回收房卡</summary>
         public void Rec()
         {
+            File.Delete(_FileName);
         }
 
         /// <summary>发卡</summary>
@@ -51,6 +52,7 @@ namespace IXDENIA.CardRS.Demo2
         public async Task<bool> SendToTakeAsync()
         {
             await Task.Delay(1000);
+            File.Delete(_FileName);
             TtsHelper.Speak("请取走房卡", true);
             return true;
         }
