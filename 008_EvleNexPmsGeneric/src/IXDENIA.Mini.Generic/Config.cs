@@ -28,6 +28,6 @@ namespace EvleNex.Pms.Generic
         public string XZBUrl { get; set; } = "http://pms.example";
 
         [Description("P-是否限制发卡")]
-        public EYesOrNo limitSendCard { get; set; } = EYesOrNo.No;
+        public EYesOrNo limitSendCard { get; set; } = EYesOrNo.否;
     }
 }

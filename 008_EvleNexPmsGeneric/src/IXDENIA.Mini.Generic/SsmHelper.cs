@@ -59,7 +59,7 @@ namespace EvleNex.Pms.Generic
                                 {
                                     _IsBusy = true;
                                     //<1>取房卡剩余
-                                    if (_RS.GetCardStatus() == ECardStatus.CardLess)
+                                    if (_RS.GetCardStatus() == ECardStatus.卡少)
                                     {
                                         TtsHelper.Speak("卡少");
                                         await Task.Delay(1000);
@@ -84,7 +84,7 @@ namespace EvleNex.Pms.Generic
                                     }
 
                                     //<24>判断是否已经制卡
-                                    if (PmsConfig.limitSendCard == EYesOrNo.Yes) 
+                                    if (PmsConfig.limitSendCard == EYesOrNo.是) 
                                     {
                                         using DB22 db = new();
                                         if (await db.RoomCards.AnyAsync(x => x.ReferenceNo == order.ReferenceNo && x.GuestName == order.TrueName))
@@ -287,11 +287,63 @@ namespace EvleNex.Pms.Generic
                 RaisePropertyChanged(nameof(VHome));
             }
         }
+
+        bool _CanExecuteCmd = true;
+        public bool CanExecuteCmd
+        {
+            get => _CanExecuteCmd;
+            set
+            {
+                _CanExecuteCmd = value;
+                RaisePropertyChanged(nameof(CanExecuteCmd));
+            }
+        }
     }
 
     public class VMPolice : VMBase
     {
         IPolice _Police = AssemblyHelper.GetMain<IPolice>();
         public VMCommand Cmd { get; set; }
+
+        string _RoomNo;
+        public string RoomNo
+        {
+            get => _RoomNo;
+            set
+            {
+                _RoomNo = value;
+                RaisePropertyChanged(nameof(RoomNo));
+            }
+        }
+
+        public VMPolice()
+        {
+            //提交这个房间在住订单的每位客人，显示治安系统的回答
+            Cmd = new VMCommand(async o =>
+            {
+                try
+                {
+                    MBHelper.Loading("正在查询入住记录...");
+                    TOrder? order = await PmsHelper.GetStayedOrderByRoomNoAsync(RoomNo?.Trim() ?? "");
+                    if (order == null)
+                    {
+                        await MBHelper.WrongAsync($"房间{RoomNo}没有查询到入住记录");
+                        return;
+                    }
+                    var answers = new List<string>();
+                    foreach (InfoIdCard ic in order.InfoIdCards)
+                    {
+                        string ret = await _Police.CheckAsync(order, ic);
+                        answers.Add($"{ic.GetPrivateTrueNameAndSex()}：{(string.IsNullOrWhiteSpace(ret) ? "登记成功" : ret)}");
+                    }
+                    await MBHelper.InformationAsync(string.Join("\r\n", answers));
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.Write(ex);
+                    await MBHelper.WrongAsync("治安登记失败：" + ex.Message);
+                }
+            });
+        }
     }
 }
