@@ -166,7 +166,7 @@ namespace IXDENIA.MainMini
         {
             string dir = null;
             Common.Base.Helper.EBucket bucket;
-            if (assemblyStatus == EAssemblyStatus.Debug)
+            if (assemblyStatus == EAssemblyStatus.Publish)
             {
                 dir = @"c:\EvleNex\Publish";
                 bucket = Common.Base.Helper.EBucket.yk;
@@ -190,6 +190,15 @@ namespace IXDENIA.MainMini
                 localFiles = new Dictionary<string, string>();
             }
 
+            //下载签名不同的文件
+            foreach (var meta in list.Where(ii => !localFiles.TryGetValue(ii.Name, out var sign) || sign != ii.Sign))
+            {
+                MBHelper.Loading("下载" + meta.Name + "...");
+                await OSSHelper.DownloadAsync(bucket, meta.Name, Path.Combine(dir, assemblyName, meta.Name[assemblyName.Length..].TrimStart('/')));
+                localFiles[meta.Name] = meta.Sign;
+            }
+            Directory.CreateDirectory(Path.Combine(dir, assemblyName));
+            File.WriteAllText(signPath, localFiles.ToJsonString());
             return true;
         }
         #endregion

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using IXDENIA.Common.Base;
 using IXDENIA.Common.Base.Helper;
 using IXDENIA.Helper;
 
