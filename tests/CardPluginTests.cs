@@ -89,12 +89,16 @@ public class CardPluginTests(CardPluginFixture f)
     }
 
     [Fact]
-    public async Task WaitForInsertEndsOnACardAndRecyclingEmptiesTheSlot()
+    public async Task WaitForInsertEndsOnACardAndRecyclingOrEjectingEmptiesTheSlot()
     {
         File.WriteAllText(CardPluginFixture.SlotFile, "");
         Assert.True(await f.RS.WaitForInsertAsync());
 
         f.RS.Rec();
+        Assert.False(File.Exists(CardPluginFixture.SlotFile));
+
+        File.WriteAllText(CardPluginFixture.SlotFile, "");
+        Assert.True(await f.RS.SendToTakeAsync());
         Assert.False(File.Exists(CardPluginFixture.SlotFile));
 
         var wait = f.RS.WaitForInsertAsync();
