@@ -62,6 +62,14 @@ static int load(Card *c)
     return 1;
 }
 
+/* 端口已打开且发卡器上有卡时读出卡 */
+static int open_card(Card *c)
+{
+    if (!configured)
+        return 端口未打开;
+    return load(c) ? 操作成功 : 没检测到卡片;
+}
+
 static void save(const Card *c)
 {
     FILE *f = fopen(card_path(), "w");
@@ -99,10 +107,9 @@ int TP_Configuration(short lockType)
 int TP_MakeGuestCardEx(char *card_snr, const char *room_no, const char *checkin_time, const char *checkout_time, int iflags)
 {
     Card c;
-    if (!configured)
-        return 端口未打开;
-    if (!load(&c))
-        return 没检测到卡片;
+    int ret = open_card(&c);
+    if (ret != 操作成功)
+        return ret;
     if (!room_no || !*room_no)
         return 无效参数;
     ensure_snr(&c);
@@ -123,10 +130,9 @@ int TP_MakeGuestCard(char *card_snr, const char *room_no, const char *checkin_ti
 int TP_ReadGuestCardEx(char *card_snr, char *room_no, char *checkin_time, char *checkout_time, int *iflags)
 {
     Card c;
-    if (!configured)
-        return 端口未打开;
-    if (!load(&c))
-        return 没检测到卡片;
+    int ret = open_card(&c);
+    if (ret != 操作成功)
+        return ret;
     if (!c.room[0])
         return 无效卡;
     strcpy(card_snr, c.snr);
@@ -146,10 +152,9 @@ int TP_ReadGuestCard(char *card_snr, char *room_no, char *checkin_time, char *ch
 int TP_CancelCard(char *card_snr)
 {
     Card c;
-    if (!configured)
-        return 端口未打开;
-    if (!load(&c))
-        return 没检测到卡片;
+    int ret = open_card(&c);
+    if (ret != 操作成功)
+        return ret;
     ensure_snr(&c);
     c.room[0] = 0;
     save(&c);
@@ -160,10 +165,9 @@ int TP_CancelCard(char *card_snr)
 int TP_GetCardSnr(char *card_snr)
 {
     Card c;
-    if (!configured)
-        return 端口未打开;
-    if (!load(&c))
-        return 没检测到卡片;
+    int ret = open_card(&c);
+    if (ret != 操作成功)
+        return ret;
     ensure_snr(&c);
     save(&c);
     strcpy(card_snr, c.snr);
