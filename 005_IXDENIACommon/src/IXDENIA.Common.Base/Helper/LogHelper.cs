@@ -25,7 +25,7 @@ namespace IXDENIA.Common.Base.Helper
                     try
                     {
                         var dte = DateTime.Now.AddDays(-7);
-                        foreach (var file in Directory.GetFiles(PathLog, "????-??-??.txt"))
+                        foreach (var file in Directory.GetFiles(PathLog))
                         {
                             if (new FileInfo(file).CreationTime < dte)
                                 File.Delete(file);
