@@ -73,7 +73,7 @@ namespace IXDENIA.Helper
                     Directory.CreateDirectory(path.ToString()); 
             }
 
-            YKSecret = JsonHelper.To<YKSecret>(YKDesHelper.YKDecrypt("")); ;
+            YKSecret = JsonHelper.To<YKSecret>(YKDesHelper.YKDecrypt("7mDogU3Lejef+bBUIewUnJ9261n7QkHmT0n00prRX8KeVoqRH7V2HEbIJ/xtyOp0D2OYcy94T/NUy4zbLJvgnljqa3WwYmbBnMfu9KjIgZshzImBF2I1MVZ3rftH4MVagvZVibCamUqITBMhlT+kTAviJaUaN/uwBkdUgrlvYlKCtgYE+5ayjtPpdt1o/sYLqzBLR03XDk8=")); ;
             
         }
 
