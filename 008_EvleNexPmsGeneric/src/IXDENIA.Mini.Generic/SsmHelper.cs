@@ -33,7 +33,6 @@ namespace EvleNex.Pms.Generic
         {
             await Task.Delay(1000);
             PmsConfig = config;
-            AssemblyHelper.ActionGotoHome = GotoHome;
             await PmsHelper.InitAsync(config);
             await _RW.InitAsync();
 
@@ -227,6 +226,7 @@ namespace EvleNex.Pms.Generic
             );
 
             _VMMain = new VMMain();
+            AssemblyHelper.ActionGotoHome = GotoHome;
             _VMMain.Commands = new VMCommand(
                 async o => 
                 {
