@@ -114,14 +114,23 @@ namespace IXDENIA.MainMini
             }
             else
             {
-                var pms = AssemblyHelper.GetMain<IPms>();
-                if (pms == null)
+                try
                 {
-                    await SetupAsync();
+                    var pms = AssemblyHelper.GetMain<IPms>();
+                    if (pms == null)
+                    {
+                        await SetupAsync();
+                    }
+                    else
+                    {
+                        await pms.StartAsync();
+                    }
                 }
-                else
+                catch (Exception ex)
                 {
-                    await pms.StartAsync();
+                    LogHelper.Write(ex);
+                    await MBHelper.WrongAsync("PMS插件启动失败：" + ex.Message);
+                    await SetupAsync();
                 }
             }
         }
