@@ -59,7 +59,7 @@ namespace IXDENIA.Setup
             {
                 AssemblyHelper.SetWorkAreaContent(null);
                 AssemblyHelper.ActionGotoHome?.Invoke();
-            });
+            }, o => AssemblyHelper.ActionGotoHome != null);
         }
 
         /// <summary>
