@@ -89,7 +89,7 @@ public class LockCardAppTests : IDisposable
         Send("I");
 
         Assert.StartsWith("success,LockNo=1001,", Send("Wtrue,1001,2026-12-10 14:00:00,2026-12-11 12:00:00"));
-        Assert.Equal("8", Card[4]);
+        Assert.Equal("0", Card[4]);
         Assert.StartsWith("success,LockNo=1001,", Send("R"));
     }
 

@@ -38,7 +38,13 @@ public class LockCardApp
 
                 while (true)
                 {
-                    var key = (char)Console.Read();
+                    var input = Console.Read();
+
+                    //标准输入已关闭
+                    if (input == -1)
+                        return;
+
+                    var key = (char)input;
 
                     //读到无用信息会阻塞读写
                     if (key != 'I' && key != 'R' && key != 'E' && key != 'W' && key != 'C')
@@ -71,10 +77,10 @@ public class LockCardApp
                                 LogHelper.Write($"Reads:{ws}");
                                 ResponseBase bw;
 
-                                if (ws.Contains(',') && ws.Split(',').Length > 3)
+                                if (ws.Contains(',') && ws.Split(',').Length > 3 && DateTime.TryParse(ws.Split(',')[2], out var dtBegin) && DateTime.TryParse(ws.Split(',')[3], out var dtEnd))
                                 {
                                     var arr = ws.Split(',');
-                                    bw = await Lock.WriteTaskAsync(arr[0]?.ToLower() == "true", arr[1], DateTime.Parse(arr[2]), DateTime.Parse(arr[3]));
+                                    bw = await Lock.WriteTaskAsync(arr[0]?.ToLower() == "true", arr[1], dtBegin, dtEnd);
                                 }
                                 else
                                     bw = new ResponseBase(false, "程序异常，参数有误");
