@@ -175,17 +175,19 @@ public static class MBHelper
         HideLoading();
         SetFrameContent(_PageConfirm);
 
-        _Cts = new CancellationTokenSource();
+        var cts = _Cts = new CancellationTokenSource();
         for (int i = timerOffset; i >= 0; i--)
         {
             _VMConfirm.TimerOffset = i;
-            if (!await Utility.DelayAsync(_Cts.Token, 1000))
+            if (!await Utility.DelayAsync(cts.Token, 1000))
             {
                 break;
             }
         }
 
-        SetFrameContent(null);
+        //之后显示的弹框或加载框仍在时不清除
+        if (_Cts == cts && _VMLoading.V == Visibility.Collapsed)
+            SetFrameContent(null);
     }
 
     /// <summary>
@@ -212,18 +214,20 @@ public static class MBHelper
         HideLoading();
         SetFrameContent(_PageQuestion);
 
-        _Cts = new CancellationTokenSource();
+        var cts = _Cts = new CancellationTokenSource();
 
         for (int i = timerOffset; i >= 0; i--)
         {
             _VMQuestion.TimerOffset = i;
-            if (!await Utility.DelayAsync(_Cts.Token, 1000))
+            if (!await Utility.DelayAsync(cts.Token, 1000))
             {
                 break;
             }
         }
 
-        SetFrameContent(null);
+        //之后显示的弹框或加载框仍在时不清除
+        if (_Cts == cts && _VMLoading.V == Visibility.Collapsed)
+            SetFrameContent(null);
 
         LogHelper.WriteNoCaller("选择框：" + message + " 选择结果：" + btnTitles[_QuestionResult]);
 
