@@ -24,9 +24,9 @@ public partial class App : Application {
     private static void CreateShortCut() {
         string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "EvleNex.lnk");
         var content = $"set WshShell = WScript.CreateObject(\"WScript.Shell\")\r\nset oShellLink = WshShell.CreateShortcut(\"{path}\")\r\noShellLink.TargetPath = \"{Environment.ProcessPath}\"\r\noShellLink.WindowStyle = 1\r\noShellLink.Description = \"示例科技\"\r\noShellLink.WorkingDirectory = \"{ConstHelper.CurrentDirectory}\"\r\noShellLink.Save";
-        var vbs = "c:\\cuMini.vbs";
-        File.WriteAllBytes(vbs, Encoding.Unicode.GetBytes(content));
-        Utility.InvokeCmd(vbs);
+        var vbs = Path.Combine(Path.GetTempPath(), "cuMini.vbs");
+        File.WriteAllText(vbs, content, Encoding.Unicode);
+        Utility.InvokeCmd($"\"\"{vbs}\"\""); //cmd /c 去掉最外层的一对引号，临时目录可能含空格
     }
 
     protected override void OnExit(ExitEventArgs e) {
