@@ -56,6 +56,9 @@ namespace EvleNex.Pms.Generic
                             {
                                 try
                                 {
+                                    //退房处理中时等它结束
+                                    while (_IsBusy)
+                                        await Task.Delay(1000);
                                     _IsBusy = true;
                                     //<1>取房卡剩余
                                     if (_RS.GetCardStatus() == ECardStatus.卡少)
@@ -110,6 +113,12 @@ namespace EvleNex.Pms.Generic
 
                                     //<15>读写器写卡，写卡结果返回卡数量
                                     int successQuantity = await AssemblyHelper.GetMain<ICardRW>().WriteAndSaveDbAsync(order);
+                                    if (successQuantity == 0)
+                                    {
+                                        TtsHelper.Speak("制卡失败");
+                                        await Task.Delay(2000);
+                                        return;
+                                    }
 
                                     TtsHelper.Speak("办理成功");
                                     await Task.Delay(2000);
@@ -156,16 +165,17 @@ namespace EvleNex.Pms.Generic
                             await Task.Delay(2000);
                             continue;
                         }
+                        _IsBusy = true;
 
                         TtsHelper.Speak("正在读卡");
                         await Task.Delay(2000);
                         //<3>读取
                         TRoomCard? room = await _RW.ReadAsync();
-                        if (room != null) room.RoomNo = _RoomNo;
 
                         LogHelper.Write($"【接收到读写记录】:{room.ToJsonString()}");
                         if (room == null)
                         {
+                            _IsBusy = false;
                             continue;
                         }
                         try
@@ -219,6 +229,7 @@ namespace EvleNex.Pms.Generic
                         {
                             _RS.Close();
                             LogHelper.Write($"【退房结束】...");
+                            _IsBusy = false;
                         }
                     }
                 },
