@@ -21,9 +21,9 @@ namespace IXDENIA.Models
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (!value.ToString().EndsWith(".") && float.TryParse(value.ToString(), out float fvalue))
+            if (!value.ToString().EndsWith(".") && decimal.TryParse(value.ToString(), out decimal dvalue))
             {
-                return (int)(fvalue * 100);
+                return (int)(dvalue * 100);
             }
             return null;
         }

@@ -69,7 +69,7 @@ namespace IXDENIA.Helper
             foreach (var fi in typeof(ConstHelper).GetFields().Where(ii => ii.Name.StartsWith("Path")))
             {
                 var path = fi.GetRawConstantValue();
-                if (path.ToString().StartsWith('d'))
+                if (path.ToString().StartsWith('c'))
                     Directory.CreateDirectory(path.ToString()); 
             }
 

@@ -71,7 +71,7 @@ namespace IXDENIA.Models
 
         public override int GetHashCode()
         {
-            return No.GetHashCode();
+            return No?.GetHashCode() ?? 0;
         }
 
     }
