@@ -77,9 +77,9 @@ public class LockCardApp
                                 LogHelper.Write($"Reads:{ws}");
                                 ResponseBase bw;
 
-                                if (ws.Contains(',') && ws.Split(',').Length > 3 && DateTime.TryParse(ws.Split(',')[2], out var dtBegin) && DateTime.TryParse(ws.Split(',')[3], out var dtEnd))
+                                var arr = ws.Split(',');
+                                if (ws.Contains(',') && arr.Length > 3 && DateTime.TryParse(arr[2], out var dtBegin) && DateTime.TryParse(arr[3], out var dtEnd))
                                 {
-                                    var arr = ws.Split(',');
                                     bw = await Lock.WriteTaskAsync(arr[0]?.ToLower() == "true", arr[1], dtBegin, dtEnd);
                                 }
                                 else
