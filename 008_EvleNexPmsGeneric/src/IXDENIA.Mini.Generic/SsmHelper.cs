@@ -27,7 +27,6 @@ namespace EvleNex.Pms.Generic
 
         static CancellationTokenSource _CTS = null!;
         static bool _IsBusy = false;
-        static string _RoomNo = null!;
 
         public static async Task StartAsync(Config config)
         {
@@ -122,8 +121,6 @@ namespace EvleNex.Pms.Generic
 
                                     TtsHelper.Speak("办理成功");
                                     await Task.Delay(2000);
-
-                                    _RoomNo = order.RoomNo;
                                 }
                                 catch (Exception ex)
                                 {
