@@ -59,14 +59,14 @@ namespace EvleNex.Pms.Generic
                                     while (_IsBusy)
                                         await Task.Delay(1000);
                                     _IsBusy = true;
-                                    //<1>取房卡剩余
+                                    //取房卡剩余
                                     if (_RS.GetCardStatus() == ECardStatus.卡少)
                                     {
                                         TtsHelper.Speak("卡少");
                                         await Task.Delay(1000);
                                     }
 
-                                    //<2>取房卡无
+                                    //取房卡无
                                     if (await _RS.NoCardAsync())
                                     {
                                         TtsHelper.Speak("请补充房卡");
@@ -75,8 +75,8 @@ namespace EvleNex.Pms.Generic
                                     }
                                     TtsHelper.Speak("读取到身份证");
                                     await Task.Delay(2000);
-                                    //<4>查询入住记录
-                                    var order = await PmsHelper.GetStayedOrderByIdNoAsync(ic.No) ?? null;
+                                    //查询入住记录
+                                    var order = await PmsHelper.GetStayedOrderByIdNoAsync(ic.No);
                                     if (order == null)
                                     {
                                         TtsHelper.Speak("没有查询到入住信息");
@@ -84,7 +84,7 @@ namespace EvleNex.Pms.Generic
                                         return;
                                     }
 
-                                    //<24>判断是否已经制卡
+                                    //判断是否已经制卡
                                     if (PmsConfig.limitSendCard == EYesOrNo.是) 
                                     {
                                         using DB22 db = new();
@@ -100,7 +100,7 @@ namespace EvleNex.Pms.Generic
 
                                     order.InfoIdCards = new List<InfoIdCard>() { ic };
 
-                                    //<27>开始公安提交
+                                    //开始公安提交
                                     string ret = await AssemblyHelper.GetMain<IPolice>().CheckAsync(order, ic);
                                     if (string.IsNullOrWhiteSpace(ret) == false)
                                     {
@@ -110,7 +110,7 @@ namespace EvleNex.Pms.Generic
                                     IFaceLock faceLock = AssemblyHelper.GetMain<IFaceLock>();
                                     await faceLock.CheckAsync(order);
 
-                                    //<15>读写器写卡，写卡结果返回卡数量
+                                    //读写器写卡，写卡结果返回卡数量
                                     int successQuantity = await AssemblyHelper.GetMain<ICardRW>().WriteAndSaveDbAsync(order);
                                     if (successQuantity == 0)
                                     {
@@ -154,7 +154,7 @@ namespace EvleNex.Pms.Generic
                             continue;
                         }
 
-                        //<2>等待插卡
+                        //等待插卡
                         bool retWaitForInsert = await _RS.WaitForInsertAsync();       
                         LogHelper.Write($"【等待插卡结果】：{retWaitForInsert}");
                         if (_IsBusy || retWaitForInsert == false)
@@ -166,7 +166,7 @@ namespace EvleNex.Pms.Generic
 
                         TtsHelper.Speak("正在读卡");
                         await Task.Delay(2000);
-                        //<3>读取
+                        //读取
                         TRoomCard? room = await _RW.ReadAsync();
 
                         LogHelper.Write($"【接收到读写记录】:{room.ToJsonString()}");
@@ -196,7 +196,7 @@ namespace EvleNex.Pms.Generic
                             }
                             foreach (InfoIdCard ic in retCheckin.InfoIdCards)
                             {
-                                //<27>开始公安提交
+                                //开始公安提交
                                 string ret = await AssemblyHelper.GetMain<IPolice>().CheckAsync(retCheckin, ic);
                                 if (string.IsNullOrWhiteSpace(ret) == false)
                                 {
