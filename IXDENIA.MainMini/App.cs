@@ -40,8 +40,7 @@ public partial class App : Application {
     private static void KillProcess() {
         var current = Process.GetCurrentProcess();
         var list = from ii in Process.GetProcesses() where ii.Id != current.Id && ii.ProcessName == current.ProcessName select ii;
-        var enumerable = list as Process[] ?? list.ToArray();
-        foreach (var process in enumerable) {
+        foreach (var process in list) {
             try {
                 process.Kill();
             } catch (Exception) {

@@ -174,16 +174,16 @@ namespace IXDENIA.MainMini
         public static async Task<bool> DownloadDllAsync(EAssemblyStatus assemblyStatus, string assemblyName)
         {
             string dir = null;
-            Common.Base.Helper.EBucket bucket;
+            EBucket bucket;
             if (assemblyStatus == EAssemblyStatus.Publish)
             {
-                dir = @"c:\EvleNex\Publish";
-                bucket = Common.Base.Helper.EBucket.yk;
+                dir = ConstHelper.PathPublish;
+                bucket = EBucket.yk;
             }
             else
             {
-                dir = @"c:\EvleNex\Test";
-                bucket = Common.Base.Helper.EBucket.yktest;
+                dir = ConstHelper.PathTest;
+                bucket = EBucket.yktest;
             }
 
 
