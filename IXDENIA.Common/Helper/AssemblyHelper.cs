@@ -168,10 +168,7 @@ namespace IXDENIA.Helper
                 {
                     var config = Configs.Where(ii => ii.AssemblyType == assemblyType).FirstOrDefault() ?? throw new Exception($"没有{assemblyType}的配置信息");
 
-                    string? filename = config.AssemblyName switch
-                    {
-                        _ => Path.Combine(Path.Combine(ConstHelper.PathAssembly, config.AssemblyStatus.ToString(), config.AssemblyName), config.AssemblyName + ".dll")
-                    };
+                    string? filename = Path.Combine(Path.Combine(ConstHelper.PathAssembly, config.AssemblyStatus.ToString(), config.AssemblyName), config.AssemblyName + ".dll");
                     if (!File.Exists(filename)) throw new Exception(filename + "不存在");
                     PluginLoadContext context = new(filename);
                     var assembly = context.LoadFromAssemblyName(new System.Reflection.AssemblyName(Path.GetFileNameWithoutExtension(filename)));

@@ -38,7 +38,7 @@ namespace IXDENIA.Interface
                       && ii.CardId.Length > 0
                        && items.Select(i => i.CardId).ToList().Any(i => i == ii.CardId)
                        ).ToListAsync();
-                    if (cards != null && cards != null && cards.Count() > 0)
+                    if (cards != null && cards.Count() > 0)
                     {
                         db.RoomCards.RemoveRange(cards);
                         await db.SaveChangesAsync();

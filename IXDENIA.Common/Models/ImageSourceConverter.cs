@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Data;
 using IXDENIA.Common.Base.Helper;
+using IXDENIA.Helper;
 using IXDENIA.Sql;
 
 namespace IXDENIA.Models
@@ -19,7 +20,7 @@ namespace IXDENIA.Models
             }
             if (value is TOrder o)
             {
-                string filename = Path.Combine("c:\\EvleNexConfig\\RoomTypeImage", o.RoomTypeId + ".jpg");
+                string filename = Path.Combine(ConstHelper.PathRoomTypeImage, o.RoomTypeId + ".jpg");
                 if (File.Exists(filename))
                 {
                     return new Uri(filename);
@@ -27,7 +28,7 @@ namespace IXDENIA.Models
             }
             else if (value is RoomType rt)
             {
-                string filename = Path.Combine("c:\\EvleNexConfig\\RoomTypeImage", rt.RoomTypeId + ".jpg");
+                string filename = Path.Combine(ConstHelper.PathRoomTypeImage, rt.RoomTypeId + ".jpg");
                 if (File.Exists(filename))
                 {
                     return new Uri(filename);

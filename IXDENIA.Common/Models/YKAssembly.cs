@@ -14,7 +14,7 @@ public class YKAssembly
         {
             if (!_AssemblyType.HasValue)
             {
-                IXDENIA.Helper.EAssemblyType v;
+                EAssemblyType v;
                 Enum.TryParse(AssemblyName.Split('.')[1], out v);
                 _AssemblyType = v;
             }
@@ -39,7 +39,7 @@ public class YKAssembly
     {
         get
         {
-            return Path.Combine("c:\\EvleNex", AssemblyStatus.ToString(), AssemblyName!, AssemblyName + ".dll");
+            return Path.Combine(ConstHelper.PathAssembly, AssemblyStatus.ToString(), AssemblyName!, AssemblyName + ".dll");
         }
     }
 

@@ -18,7 +18,7 @@ public class DB22 : DbContext
         using (var ctx = new DB22())
         {
             ctx.Database.EnsureCreated();
-            var computerId = Common.Base.Helper.Utility.GetMacAddr_Local();
+            var computerId = Utility.GetMacAddr_Local();
             var ssm = new TSsm { ComputerId = computerId, HotelId = -1 };
             ssm.THotel = new THotel { Id = -1, Name = "演示宾馆", Address = "a", PmsName = "Demo", NickName = "演示宾馆", CorpId = "YOUR_CORP_ID", AreaCode = 330106 };
             SsmId = ssm.SsmId;
