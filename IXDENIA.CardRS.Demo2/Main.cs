@@ -10,13 +10,13 @@ namespace IXDENIA.CardRS.Demo2
     public class Main : ICardRS
     {
         private CancellationTokenSource _CTS;
-        internal string _FileName = Path.Combine("c:\\EvleNexConfig", "CardRSDemo\\db.txt");
+        internal string _FileName = Path.Combine(ConstHelper.PathBase, "CardRSDemo\\db.txt");
         private ECommand _ECmd = ECommand.Empty; // 执行命令
 
         public Main()
         {
-            var c = AssemblyHelper.GetConfig<Config>(GetType().Namespace!);
-            var dir = Path.Combine("c:\\EvleNexConfig", "CardRSDemo");
+            AssemblyHelper.GetConfig<Config>(GetType().Namespace!);
+            var dir = Path.Combine(ConstHelper.PathBase, "CardRSDemo");
             if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
         }
 
@@ -41,7 +41,7 @@ namespace IXDENIA.CardRS.Demo2
         /// <returns>true:发卡成功,false:发卡失败</returns>
         public async Task<bool> SendToWriteAsync()
         {
-            await System.Threading.Tasks.Task.Delay(1000);
+            await Task.Delay(1000);
             return true;
         }
 

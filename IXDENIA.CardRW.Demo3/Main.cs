@@ -27,7 +27,7 @@ namespace IXDENIA.CardRW.Demo3
         }
         public Task InitAsync()
         {
-            var path = Path.Combine(@"c:\EvleNexConfig", "CardRWDemo");
+            var path = Path.Combine(ConstHelper.PathBase, "CardRWDemo");
             if (!Directory.Exists(path))
                 Directory.CreateDirectory(path);
             _FileName = Path.Combine(path, "db.txt");
