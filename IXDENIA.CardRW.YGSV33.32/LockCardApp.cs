@@ -13,7 +13,7 @@ public class LockCardApp
     {
         static IXDENIA.CardRW.YGSV33.YGSV33 Lock = new();
 
-        private static async System.Threading.Tasks.Task Main(string[] args)
+        private static async Task Main(string[] args)
         {
             try
             {

@@ -195,7 +195,7 @@ internal class YGSV33
 
         EReturnValue ret;
         if (_Config.LockEdit == ELockEdit.V33)
-            ret = (EReturnValue)TP_MakeGuestCardEx(card_snr, lockNo, intime, outtime, (short)(isMain ? 0 : 8));
+            ret = (EReturnValue)TP_MakeGuestCardEx(card_snr, lockNo, intime, outtime, isMain ? 0 : 8);
         else
             ret = (EReturnValue)TP_MakeGuestCard(card_snr, lockNo, intime, outtime, (short)(isMain ? 0 : 8));
         LogHelper.Write($"[写卡]-结果:{ret};card_snr:{card_snr};lockNo:{lockNo};intime:{intime};outtime:{outtime};");
